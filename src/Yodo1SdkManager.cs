@@ -20,6 +20,8 @@ public class Yodo1SdkManager : MonoBehaviour
     private string GameRegionCode = string.Empty;
     private Yodo1U3dConstants.PayType m_payType;
     private Yodo1U3dUser gameUser;
+    [SerializeField]
+    private YSMData ysmData = default;
 
     public readonly System.DateTime TimeStamp = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
     public Yodo1U3dConstants.PayType PayType { get { return m_payType; } set { m_payType = value; } }
@@ -46,6 +48,13 @@ public class Yodo1SdkManager : MonoBehaviour
 
     private void Initialize()
     {
+#if UNITY_IOS
+        Yodo1_APP_KEY = ysmData.IOS_APP_KEY;
+        GameRegionCode = ysmData.IOS_REGION_CODE;
+#else
+        Yodo1_APP_KEY = ysmData.ANDROID_APP_KEY;
+        GameRegionCode = ysmData.ANDROID_REGION_CODE;
+#endif
         // yodo1
         string code = Yodo1U3dUtils.GetPublishChannelCode();
         Debug.Log(" yodo1 code " + code);
