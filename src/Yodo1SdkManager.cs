@@ -155,9 +155,10 @@ public class Yodo1SdkManager : MonoBehaviour
             case Yodo1U3dAdsConstants.AdEvent.AdEventFinish:
                 InvokeVideoDelegate(Yodo1AdvertState.SUCCESSFUL);
                 break;
-            case Yodo1U3dAdsConstants.AdEvent.AdEventClose:
             case Yodo1U3dAdsConstants.AdEvent.AdEventClick:
             case Yodo1U3dAdsConstants.AdEvent.AdEventShowSuccess:
+                break;
+            case Yodo1U3dAdsConstants.AdEvent.AdEventClose:
             case Yodo1U3dAdsConstants.AdEvent.AdEventShowFail:
                 InvokeVideoDelegate(Yodo1AdvertState.FAIL);
                 break;

@@ -58,6 +58,7 @@ namespace Yodo1Ads
         public static void ShowVideo()
         {
             Yodo1Stub.Say("ShowVideo: played to the end");
+            Yodo1U3dAdsSDK.rewardVideoDelegate(Yodo1U3dAdsConstants.AdEvent.AdEventShowSuccess, string.Empty);
             Yodo1U3dAdsSDK.rewardVideoDelegate(Yodo1U3dAdsConstants.AdEvent.AdEventFinish, string.Empty);
             Yodo1U3dAdsSDK.rewardVideoDelegate(Yodo1U3dAdsConstants.AdEvent.AdEventClose, string.Empty);
         }
