@@ -530,8 +530,7 @@ public class Yodo1SdkManager : MonoBehaviour
         }
         else
         {
-            bool NetReachable = NetworkReachable();
-            if (!NetReachable)
+            if (!NetworkReachable())
             {
                 if (CompulsoryNetworking())
                 {
